@@ -68,7 +68,7 @@ public class CaptureVideoScreen : GameScreen {
 	private int count = 0;
 	void Update() {
 		if(videoPanel!=null) {
-			if(videoPanel.video.status == VideoStatus.None) {
+			if(videoPanel.video.status == VideoStatus.Creating) {
 				editingBackground.gameObject.SetActive(false);
 				// Easing by deltaTime*8 slides the info off to the left. It approaches the target
 				// without ever landing exactly on it.
@@ -101,7 +101,7 @@ public class CaptureVideoScreen : GameScreen {
 			editingBackground.color = c;
 			editingBackground.gameObject.SetActive(true);
 
-			// The panel is reparented once, on the first frame after its status leaves None.
+			// The panel is reparented once, on the first frame after its status leaves Creating.
 			if(videoPanel.transform.parent != videoPanelEditingTarget.transform) {
 				StartEditing();
 			}
@@ -125,7 +125,7 @@ public class CaptureVideoScreen : GameScreen {
 				videoPanel = VideoController.Instance.PushVideoPanel(video, videoPanelTarget);
 				doubled = false;
 			} else {
-				if(video.status != VideoStatus.None) {
+				if(video.status != VideoStatus.Creating) {
 					videoPanel = VideoController.Instance.PushVideoPanel(video, videoPanelEditingTarget);
 					videoPanel.transform.localPosition = Vector3.zero;
 				} else

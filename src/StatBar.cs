@@ -85,8 +85,7 @@ public class StatBar : MonoBehaviour
         {
             if (fillAmount < 0.25f)
             {
-                // Only one blink runs at a time; the coroutine clears nothing, so this reference
-                // stays set after it ends.
+                // Only one blink runs at a time; the coroutine clears this reference when it ends.
                 if (faderCoroutine == null)
                 {
                     faderCoroutine = StartCoroutine(FaderCoroutine(Color.white));
@@ -132,5 +131,6 @@ public class StatBar : MonoBehaviour
 
         color.a = 1;
         fader.color = color;
+        faderCoroutine = null;
     }
 }

@@ -127,8 +127,8 @@ public class UIController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Sets the bar straight to the target, keeps it shown for the duration, then hides it; the
-	/// sprite is not applied here.
+	/// Sets the bar straight to the target with the sprite as its icon, keeps it shown for the
+	/// duration, then hides it.
 	/// </summary>
 	public void ShowProgress(Sprite sprite,float targetValue, float duration, bool ignoreTimeScale)
 	{
@@ -141,6 +141,7 @@ public class UIController : MonoBehaviour
 		{
 			targetValue = 1;
 		}
+		progressBarIcon.sprite = sprite;
 		progressBarCoroutine = StartCoroutine(ProgressCoroutine( targetValue, duration, ignoreTimeScale));
 	}
 

@@ -11,7 +11,7 @@ public class Video
     /// </summary>
     public List<VideoTheme?> themes;
     public string name = "VIDEO NAME";
-    public VideoStatus status = VideoStatus.PreparingVideo;
+    public VideoStatus status = VideoStatus.Creating;
     public int views = 0;
     public int subscribers = 0;
     public bool banned = false;
@@ -67,8 +67,8 @@ public class Video
         // E.g. base 7 with all bonuses at 1 gives 7 × 0.9 = 6.3 plus 1 to 4 random, truncated.
         this.views = (int)(baseViews * trendingBonus * charmBonus * themeAbilityBonus * prestigeBonus * CalculateThemePrecentage() + UnityEngine.Random.Range(1f, 4f));
 
-        // The cast truncates the multiplier, so it stays 1 until the advertising level reaches 20.
-        this.subscribers = (views / 20 + UnityEngine.Random.Range(1, 3)) * (int)(1 + 0.05f* Player.Instance.GetAbility<AdvertismentAbility>().level);
+        // Each advertising level adds 5% before the result is truncated.
+        this.subscribers = (int)((views / 20 + UnityEngine.Random.Range(1, 3)) * (1 + 0.05f* Player.Instance.GetAbility<AdvertismentAbility>().level));
     }
 
     float ThemeTrending(VideoTheme theme)

@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System;
 using System.Collections.Generic;
+using LANRIDOR;
 
 public class VideoPanel : MonoBehaviour
 {

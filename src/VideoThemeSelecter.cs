@@ -55,7 +55,7 @@ public class VideoThemeSelecter : MonoBehaviour
         {
             Video currentVideo = VideoController.Instance.videoInProgress;
             // Themes can only be changed while the video is still being prepared.
-            if (currentVideo.status != VideoStatus.PreparingVideo)
+            if (currentVideo.status != VideoStatus.Creating)
             {
                 return;
             }

@@ -1,0 +1,6 @@
+namespace LANRIDOR
+{
+	public class AdvertismentAbility : Ability
+	{
+	}
+}

@@ -1,0 +1,6 @@
+namespace LANRIDOR
+{
+	public class CharismaAbility : Ability
+	{
+	}
+}
