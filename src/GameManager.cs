@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 
 namespace LANRIDOR
@@ -54,18 +55,7 @@ namespace LANRIDOR
 
 		public int TotalSubs
 		{
-			get
-			{
-				int subs = 0;
-				foreach (Video video in VideoController.Instance.videos)
-				{
-					if (video.status == VideoStatus.Published)
-					{
-						subs += video.subscribers;
-					}
-				}
-				return subs;
-			}
+			get { return SumPublished(o => o.subscribers); }
 		}
 
 		/// <summary>
@@ -73,18 +63,20 @@ namespace LANRIDOR
 		/// </summary>
 		public int TotalScores
 		{
-			get
+			get { return SumPublished(o => o.views) - PlayerPrefs.GetInt("spentMoney"); }
+		}
+
+		int SumPublished(Func<Video, int> figure)
+		{
+			int sum = 0;
+			foreach (Video video in VideoController.Instance.videos)
 			{
-				int views = 0;
-				foreach (Video video in VideoController.Instance.videos)
+				if (video.status == VideoStatus.Published)
 				{
-					if (video.status == VideoStatus.Published)
-					{
-						views += video.views;
-					}
+					sum += figure(video);
 				}
-				return views - PlayerPrefs.GetInt("spentMoney");
 			}
+			return sum;
 		}
 
 		public bool Buy(int price)
