@@ -37,6 +37,11 @@ public class StatBar : MonoBehaviour
             originSize = bar.rectTransform.sizeDelta;
         }
     }
+    void OnDisable()
+    {
+        // Deactivating stops the blink, so the reference is cleared for the next one.
+        faderCoroutine = null;
+    }
     void Update()
     {
         if (bar.type == Image.Type.Filled)

@@ -216,6 +216,9 @@ public class UIController : MonoBehaviour
 
 			yield return 0;
 		}
+		// The last frame inside the loop stops short of the target, so the target is set before
+		// the bar is held.
+		progressBar.FillAmount = targetValue;
 		while (startTime + duration+1 > (ignoreTimeScale ? Time.realtimeSinceStartup : Time.time))
 		{
 			yield return 0;

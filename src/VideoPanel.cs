@@ -132,6 +132,7 @@ public class VideoPanel : MonoBehaviour
 					buttonText.text = string.Empty;
 				} else {
 					t1t = true;
+					t = true;
 					var duration = Player.Instance.GetAbility<MakeVideoAbility>().EditingDuration();
 					// Only the minutes and seconds components are shown, so a 90 s duration reads
 					// "01:30".
@@ -150,7 +151,7 @@ public class VideoPanel : MonoBehaviour
 					if (t1t) {
 						// kostil is taken from the first reading of the seconds component, minus
 						// 25. Once the seconds fall below it, t stays false and this block stops
-						// updating.
+						// updating until the next video is created.
 						kostil = ts.Seconds - 25;
 						t1t = false;
 					}

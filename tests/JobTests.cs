@@ -78,6 +78,18 @@ public class JobTests : Play
 		Engine.RunFrame(0.1f);
 		Assert.Equal(VideoStatus.Await, Panel.video.status);
 		Assert.Equal("PUBLISH", Panel.buttonText.text);
+
+		// Coming back to an edit that ended a while ago leaves the next video its timer.
+		Panel.Action();
+		StartEditing(VideoTheme.Horror, VideoTheme.Action);
+		Engine.RunFrame(0.1f);
+		GameManager.Instance.SetGameState(GameManager.GameState.Game);
+		Panel.video.createdTime = DateTime.Now.AddSeconds(-Panel.video.editingDuration - 5);
+		GameManager.Instance.SetGameState(GameManager.GameState.CaptureVideo);
+		Assert.Equal(VideoStatus.Await, Panel.video.status);
+		Panel.Action();
+		EditVideo(VideoTheme.RPG, VideoTheme.Horror);
+		Assert.Equal(VideoStatus.Await, Panel.video.status);
 	}
 
 	[Fact]
@@ -235,6 +247,15 @@ public class JobTests : Play
 		Assert.Same(sprite, ui.progressBarIcon.sprite);
 		Frames(1.1f);
 		Assert.False(ui.progressBar.gameObject.activeSelf);
+
+		// A low bar hidden while it blinks blinks again when it is shown again.
+		for (int shown = 0; shown < 2; shown++)
+		{
+			ui.ShowProgress(sprite, 0.1f, 0.5f, false);
+			Frames(0.2f);
+			Assert.True(ui.progressBar.fader.color.a < 1);
+			Frames(0.4f);
+		}
 
 		ui.ShowProgressBar(sprite, 0.2f, 0.6f, 2, false);
 		Frames(1f);

@@ -53,6 +53,8 @@ public abstract class Play
 		GameManager.Instance.SetGameState(GameManager.GameState.CaptureVideo);
 		ThemeButton(first).Tap();
 		ThemeButton(second).Tap();
+		// A frame passes between the taps, as for a player.
+		Engine.RunFrame(0.1f);
 		Panel.Action();
 	}
 
