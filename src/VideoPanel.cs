@@ -37,10 +37,10 @@ public class VideoPanel : MonoBehaviour
 	public Text viewsText;
 	public Text subscribersText;
 
-	private float kostil = 0f;
+	private float stopSeconds = 0f;
 
-	public static bool t = true;
-	public static bool t1t = true;
+	public static bool countdownRunning = true;
+	public static bool stopSecondsPending = true;
 	public static bool t2 = true;
 
 	public static void Unban()
@@ -131,33 +131,32 @@ public class VideoPanel : MonoBehaviour
 				if (video.themes [0] == null || video.themes [1] == null) {
 					buttonText.text = string.Empty;
 				} else {
-					t1t = true;
-					t = true;
+					stopSecondsPending = true;
+					countdownRunning = true;
 					var duration = Player.Instance.GetAbility<MakeVideoAbility>().EditingDuration();
 					// Only the minutes and seconds components are shown, so a 90 s duration reads
 					// "01:30".
-					var ts = new TimeSpan(DateTime.Now.AddSeconds(duration).Subtract(DateTime.Now).Ticks);
+					var ts = DateTime.Now.AddSeconds(duration).Subtract(DateTime.Now);
 					buttonText.text = "CREATE GAME:\n" + string.Format("{0:D2}:{1:D2}", ts.Minutes, ts.Seconds);
 				}
 				break;
 			case VideoStatus.Editing:
-				if (t) {
-					var ts = new TimeSpan(video.createdTime.AddSeconds(video.editingDuration + 1f).Subtract(DateTime.Now).Ticks);
+				if (countdownRunning) {
+					var ts = video.createdTime.AddSeconds(video.editingDuration + 1f).Subtract(DateTime.Now);
 					buttonText.text = string.Format ("{0:D2}:{1:D2}", ts.Minutes, ts.Seconds);
-					var elapsed = (float)ts.TotalSeconds;
-					// The timespan holds the time remaining, not the time elapsed. With a 60 s
-					// edit and 15 s left, fill is (60 - 15) / 60 = 0.75.
-					progressImage.fillAmount = (video.editingDuration - elapsed) / video.editingDuration;
-					if (t1t) {
-						// kostil is taken from the first reading of the seconds component, minus
-						// 25. Once the seconds fall below it, t stays false and this block stops
-						// updating until the next video is created.
-						kostil = ts.Seconds - 25;
-						t1t = false;
+					var remaining = (float)ts.TotalSeconds;
+					// With a 60 s edit and 15 s left, fill is (60 - 15) / 60 = 0.75.
+					progressImage.fillAmount = (video.editingDuration - remaining) / video.editingDuration;
+					if (stopSecondsPending) {
+						// stopSeconds is taken from the first reading of the seconds component,
+						// minus 25. Once the seconds fall below it, countdownRunning stays false
+						// and this block stops updating until the next video is created.
+						stopSeconds = ts.Seconds - 25;
+						stopSecondsPending = false;
 					}
-					if (kostil > ts.Seconds) {
-						t = false;
-						t1t = true;
+					if (stopSeconds > ts.Seconds) {
+						countdownRunning = false;
+						stopSecondsPending = true;
 					}
 				}
 				if (progressImage.fillAmount >= 1f)
