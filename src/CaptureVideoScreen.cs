@@ -5,12 +5,12 @@ using System;
 public class CaptureVideoScreen : GameScreen {
 	
 	// singleton
-	new private static CaptureVideoScreen instance;
+	private static CaptureVideoScreen instance;
 	/// <summary>
 	/// Looked up in the scene on first access, then cached. It is looked up again if the object is
 	/// destroyed.
 	/// </summary>
-	public static new CaptureVideoScreen Instance {
+	public static CaptureVideoScreen Instance {
 		get {
 			if (instance == null) {
 				instance = FindObjectOfType<CaptureVideoScreen>();
@@ -57,8 +57,7 @@ public class CaptureVideoScreen : GameScreen {
 		if (videoPanel != null)
 			if (videoPanel.video.status == VideoStatus.Published || videoPanel.video.status == VideoStatus.Banned) {
 				UIController.Instance.MoveVideoPanelToChannel(videoPanel);
-				VideoThemeSelecter[] ss = firstSelecter.transform.parent.GetComponentsInChildren<VideoThemeSelecter>(true);
-				foreach(var s in ss) {
+				foreach(var s in firstSelecter.transform.parent.GetComponentsInChildren<VideoThemeSelecter>(true)) {
 					s.gameObject.SetActive(true);
 				}
 				VideoController.Instance.NewTrend();
@@ -78,11 +77,10 @@ public class CaptureVideoScreen : GameScreen {
 
 			Color c = Color.white;
 			if(videoPanel.video.status == VideoStatus.Editing) {
-				DateTime n = DateTime.Now;
-				TimeSpan m = n.Subtract(videoPanel.video.createdTime);
+				TimeSpan sinceCreated = DateTime.Now.Subtract(videoPanel.video.createdTime);
 				// Fades in over time since creation. With a duration of 1, 0.25 s gives alpha 0.25
 				// and anything past 1 s stays at 1.
-				backgroundAlphaProgress = Mathf.Clamp01((float)m.TotalSeconds / backgroundAlphaDuration);
+				backgroundAlphaProgress = Mathf.Clamp01((float)sinceCreated.TotalSeconds / backgroundAlphaDuration);
 				c.a = backgroundAlphaProgress;
 
 				editingInfo.localPosition = Vector3.Lerp(editingInfo.localPosition, Vector3.zero, Time.deltaTime*8);
@@ -163,16 +161,15 @@ public class CaptureVideoScreen : GameScreen {
 		// The template keeps RPG, and each copy takes the theme whose value matches its index,
 		// from 1 to themesCount-1.
 		for(int i = 1; i < VideoController.Instance.themesCount; i++) {
-			VideoThemeSelecter instance = Instantiate(firstSelecter, firstSelecter.transform.parent) as VideoThemeSelecter;
+			VideoThemeSelecter selecter = Instantiate(firstSelecter, firstSelecter.transform.parent);
 
-			instance.theme = (VideoTheme)i;
-			instance.tapable = true;
-			instance.Initialize();
+			selecter.theme = (VideoTheme)i;
+			selecter.tapable = true;
+			selecter.Initialize();
 			
 			//bugfix jungle
-			if (i == 11) {
-				var txt = instance.textLabel.GetComponent<Text>();
-				txt.color = new Color32(0, 108, 0, 255);
+			if (selecter.theme == VideoTheme.Jungle) {
+				selecter.textLabel.color = new Color32(0, 108, 0, 255);
 			}
 		}
 	}
