@@ -38,16 +38,16 @@ public class AbilitiesShop : MonoBehaviour
 	public void Initialize(){
 		if (!initialized) {
 			initialized = true;
-			BalanceLoader.AbilityItem[] ul_abilityItems = LANRIDORCloud.ReadSheet<BalanceLoader.AbilityItem>(BalanceLoader.bookId, sheetName);
+			BalanceLoader.AbilityItem[] abilityItems = LANRIDORCloud.ReadSheet<BalanceLoader.AbilityItem>(BalanceLoader.bookId, sheetName);
 
             upgradableAbilities = GetComponentsInChildren<UpgradableAbility>(true);
 			for(int i=0; i<upgradableAbilities.Length; i++)
             {
 				// Sheet rows are matched to child abilities by order. Children past the last row
 				// keep their existing name and prices.
-				if (ul_abilityItems.Length > i) {
-					upgradableAbilities [i].nameText.text = ul_abilityItems [i].name;	
-					upgradableAbilities [i].levelsPrices = ul_abilityItems [i].Prices ();
+				if (abilityItems.Length > i) {
+					upgradableAbilities [i].nameText.text = abilityItems [i].name;	
+					upgradableAbilities [i].levelsPrices = abilityItems [i].Prices ();
 				}
 				upgradableAbilities [i].UpgradeEvent += Upgrade;
 				// index is the value that UpgradeEvent passes back to Upgrade.
@@ -64,8 +64,7 @@ public class AbilitiesShop : MonoBehaviour
 	private string AbilityName(Ability ability)
 	{
 		// The key comes from the type name, so two abilities of the same type share saved data.
-		string name = "Ability_" + ability.GetType().FullName;
-		return name;
+		return "Ability_" + ability.GetType().FullName;
 	}
 
 	private void LoadPlayerPrefs()
@@ -77,8 +76,7 @@ public class AbilitiesShop : MonoBehaviour
 				ab.Awake();
 			}
 			// A missing key reads as 0, so an ability that was never saved starts at level 0.
-			int level = PlayerPrefs.GetInt(AbilityName(ab.ability) + "_level");
-			ab.ability.level = level;
+			ab.ability.level = PlayerPrefs.GetInt(AbilityName(ab.ability) + "_level");
 			ab.ability.UpdateLevel();
 		}
 		foreach (BuyableAbility ba in buyableAbilities)

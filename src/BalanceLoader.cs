@@ -39,7 +39,7 @@ public class BalanceLoader : MonoBehaviour
     /// <summary>
     /// The bool argument is ignored.
     /// </summary>
-    public void OnLoadEnded(bool a)
+    public void OnLoadEnded(bool loaded)
     {
         OnBookLoaded(bookId, true);
         // shopLoad is set only after LoadShops returns, so code that checks the flag sees shops
@@ -48,7 +48,7 @@ public class BalanceLoader : MonoBehaviour
         shopLoad = true;
     }
 
-    private void OnBookLoaded(string s, bool b)
+    private void OnBookLoaded(string id, bool loaded)
     {
     }
 

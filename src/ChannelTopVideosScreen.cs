@@ -7,7 +7,7 @@ public class ChannelTopVideosScreen : GameScreen {
 	
 	private List<Video> videos;
 	private List<VideoPanel> panels;
-	private int k = 10;
+	private int topCount = 10;
 
 	public override void Initialize() {
 		if(!initialized) {
@@ -31,7 +31,7 @@ public class ChannelTopVideosScreen : GameScreen {
 
 		// The top ten are taken before banned videos are skipped, so fewer than ten panels can
 		// appear.
-		for(int i = 0; i < 10 && i < videos.Count; i++) {
+		for(int i = 0; i < topCount && i < videos.Count; i++) {
 			if(!videos[i].banned)
 				panels.Add(VideoController.Instance.PushVideoPanel(videos[i], videoPanelsTarget));
 		}

@@ -25,14 +25,14 @@ public class StartTamoco : MonoBehaviour
 		
 		try
 		{
-			using(var cls_UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+			using(var unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 			{
-				AndroidJavaObject activity = cls_UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+				AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 				
-				using(AndroidJavaClass class_MyClass = new AndroidJavaClass("co.tamo.proximity.ProximityServiceManager"))
+				using(AndroidJavaClass proximityService = new AndroidJavaClass("co.tamo.proximity.ProximityServiceManager"))
 				{
-					class_MyClass.CallStatic("setApiIdAndSecret", activity, apiId, apiSecret);
-					class_MyClass.CallStatic("onApplicationCreate", activity);
+					proximityService.CallStatic("setApiIdAndSecret", activity, apiId, apiSecret);
+					proximityService.CallStatic("onApplicationCreate", activity);
 				}
 			}
 		}
